@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class rotate : MonoBehaviour
 {
+	public float amtx;
+	public float amty;
+	public float amtz;
 	public virtual void Start()
 	{
 		amty = UnityEngine.Random.Range(UnityEngine.Random.Range(4f, 7f), -UnityEngine.Random.Range(4f, 7f));

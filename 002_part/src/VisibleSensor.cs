@@ -147,8 +147,8 @@ public class VisibleSensor : MonoBehaviour {
 		
 		Destroy(sightPrefab);
 		
-		if(em.locked){
-			sm.LockedOff(parent);
+		if(em.isLocked){
+			sm.LockOff(parent);
 		}
 		
 		if(parent.tag == "ShieldGenerator"){

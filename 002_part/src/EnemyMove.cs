@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyMove : MonoBehaviour {
+
+	public bool isRange;
+	public bool isLocked;
+}
