@@ -16,12 +16,12 @@ if(scene.StartsWith("test")){
 
 Scenes.Battle(int.Parse(scene));
 GameObject ally1 = GameObject.Find("Ally1"), ally2 = GameObject.Find("Ally2"), enemy = GameObject.Find("Enemy");
-HashSet<GameObject> torpedoes = new HashSet<GameObject>();
+HashSet<PhotonTorpedoShip> torpedoes = new HashSet<PhotonTorpedoShip>();
 for(int frame = 1; frame <= 2000; frame++){
 	Host.Step(0.02f);
-	if(frame == 1) foreach(VisibleSensor s in Scenes.Sensors()) s.gameObject.SendMessage("OnBecameVisible");
+	if(frame == 1) foreach(VisibleSensor s in GameObject.FindObjectsOfType<VisibleSensor>()) s.gameObject.SendMessage("OnBecameVisible");
 	if(frame == 150) Scenes.Shoot();
-	torpedoes.UnionWith(Host.objects.Where(o => o.activeInHierarchy && o.GetComponent<PhotonTorpedoShip>()));
+	torpedoes.UnionWith(GameObject.FindObjectsOfType<PhotonTorpedoShip>());
 }
 string Stands(GameObject g) => g ? "stands" : "is gone";
 Text message = GameObject.Find("FrontMessage").GetComponent<Text>();

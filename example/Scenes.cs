@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -76,11 +75,9 @@ public static class Scenes {
 		return ally;
 	}
 
-	public static VisibleSensor[] Sensors() => Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<VisibleSensor>()).Where(s => s).ToArray();
-
 	// What the player's shots would do to each shield generator.
 	public static void Shoot(){
-		foreach(VisibleSensor s in Sensors()){
+		foreach(VisibleSensor s in GameObject.FindObjectsOfType<VisibleSensor>()){
 			s.Shield(0, 100);
 			s.Destroyed(1, 100);
 		}

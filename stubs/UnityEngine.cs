@@ -33,6 +33,7 @@ namespace UnityEngine {
 		}
 
 		public static void Destroy(Object o) => (o as GameObject)?.Kill();
+		public static T[] FindObjectsOfType<T>() where T : Object => Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c).ToArray();
 	}
 
 	public class GameObject : Object {
@@ -164,7 +165,7 @@ namespace UnityEngine {
 
 	// A pinhole camera, 800 by 600 pixels; z is the depth in front of it.
 	public class Camera : Behaviour {
-		public static Camera main => Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
+		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
 
 		public Vector3 WorldToScreenPoint(Vector3 p) {
 			p = transform.InverseTransformPoint(p);

@@ -8,8 +8,6 @@ public class GameTests {
 
 	static int Count(string name) => Host.objects.Count(o => o.name == name);
 
-	static PhotonTorpedoShip[] Torpedoes() => Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<PhotonTorpedoShip>()).Where(t => t).ToArray();
-
 	static bool Shown(GameObject sight) => sight.GetComponent<Image>().color.a == 1 && sight.transform.FindChild("ShieldColor").gameObject.activeInHierarchy;
 
 	[Fact]
@@ -29,17 +27,17 @@ public class GameTests {
 		GameObject ally1 = GameObject.Find("Ally1");
 		TorpedoLauncher launcher = GameObject.Find("Enemy").GetComponent<TorpedoLauncher>();
 		Host.Run(1.0f);
-		Assert.Empty(Torpedoes());
+		Assert.Empty(Object.FindObjectsOfType<PhotonTorpedoShip>());
 		Host.Run(0.1f);
-		Assert.Equal(ally1, Assert.Single(Torpedoes()).target);
+		Assert.Equal(ally1, Assert.Single(Object.FindObjectsOfType<PhotonTorpedoShip>()).target);
 		Host.Run(0.5f);
-		Assert.Equal(2, Torpedoes().Length);
+		Assert.Equal(2, Object.FindObjectsOfType<PhotonTorpedoShip>().Length);
 		Host.Run(1.0f);
 		Assert.Equal(2, ally1.GetComponent<VesselAlly>().shield);
 		Object.Destroy(ally1);
 		Host.Run(0.6f);
 		Assert.Equal(GameObject.Find("Ally2"), launcher.target);
-		Assert.All(Torpedoes(), t => Assert.Equal(launcher.target, t.target));
+		Assert.All(Object.FindObjectsOfType<PhotonTorpedoShip>(), t => Assert.Equal(launcher.target, t.target));
 	}
 
 	[Fact]
@@ -71,7 +69,7 @@ public class GameTests {
 		Host.Step(0.02f);
 		Vessel vessel = enemy.GetComponent<Vessel>();
 		Assert.Equal(2, vessel.count);
-		VisibleSensor[] sensors = Scenes.Sensors();
+		VisibleSensor[] sensors = Object.FindObjectsOfType<VisibleSensor>();
 		sensors[0].Destroyed(3, 0);
 		Assert.Equal(new[] { score[3], numbers[3], 1 }, new[] { GM.score[3], GM.numbers[3], vessel.count });
 		GameObject generator = sensors[1].transform.parent.parent.gameObject;
@@ -122,7 +120,7 @@ public class GameTests {
 	public void SightShowsInRangeHidesPastRangeBehindOrInvisibleAndMetersTheShield(){
 		Scenes.Battle(1);
 		Host.Step(0.02f);
-		VisibleSensor sensor = Scenes.Sensors()[0];
+		VisibleSensor sensor = Object.FindObjectsOfType<VisibleSensor>()[0];
 		GameObject generator = sensor.transform.parent.parent.gameObject, enemy = GameObject.Find("Enemy");
 		GameObject sight = GameObject.Find("Canvas2D").transform.FindChild("TargetSight(Clone)").gameObject;
 		EnemyMove em = generator.GetComponent<EnemyMove>();
