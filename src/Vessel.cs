@@ -93,7 +93,7 @@ public class Vessel : MonoBehaviour {
 		
 		GM.score[2] += score;
 		GM.numbers[2] ++;
-		gm.GetComponent<GM>().CheckCriterion(category);
+		gm.CheckCriterion(category);
 	
 		Destroy(gameObject);
 	}
