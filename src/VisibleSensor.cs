@@ -11,7 +11,7 @@ public class VisibleSensor : MonoBehaviour {
 	private GameObject HUD2D;
 	private GameObject canvas2D;
 	
-	private GameObject sightPrefab;
+	private GameObject sight;
 	private GameObject shieldMeter;
 	
 	private EnemyMove em;
@@ -42,17 +42,17 @@ public class VisibleSensor : MonoBehaviour {
 		
 		// Each sensor owns one sight on Canvas2D and hides it until the target is visible and in
 		// range.
-		sightPrefab = Instantiate(targetSight);
-		sightPrefab.transform.SetParent(canvas2D.transform,false);
-		sightPrefab.GetComponent<TargetSight>().target = parent;
+		sight = Instantiate(targetSight);
+		sight.transform.SetParent(canvas2D.transform,false);
+		sight.GetComponent<TargetSight>().target = parent;
 		
-		shieldMeter = sightPrefab.transform.FindChild("ShieldColor").gameObject;
+		shieldMeter = sight.transform.FindChild("ShieldColor").gameObject;
 		
 		shieldMeter.SetActive(false);
 		
-		sightPrefab.GetComponent<Image>().color = none;
+		sight.GetComponent<Image>().color = none;
 		
-		rect = sightPrefab.GetComponent<RectTransform>();
+		rect = sight.GetComponent<RectTransform>();
 	}
 	
 	// Update is called once per frame
@@ -66,7 +66,7 @@ public class VisibleSensor : MonoBehaviour {
 				if(em.isRange){
 					em.isRange = false;
 			
-					sightPrefab.GetComponent<Image>().color = none;
+					sight.GetComponent<Image>().color = none;
 					
 					shieldMeter.SetActive(false);
 					
@@ -82,7 +82,7 @@ public class VisibleSensor : MonoBehaviour {
 				if(!em.isRange){
 					em.isRange = true;
 			
-					sightPrefab.GetComponent<Image>().color = blue;
+					sight.GetComponent<Image>().color = blue;
 					
 					shieldMeter.SetActive(true);
 				}
@@ -91,7 +91,7 @@ public class VisibleSensor : MonoBehaviour {
 		
 		// A negative z means the sight lies behind the camera, so it is hidden whatever the range.
 		if(rect.position.z < 0.0f){
-			sightPrefab.GetComponent<Image>().color = none;
+			sight.GetComponent<Image>().color = none;
 			
 			shieldMeter.SetActive(false);
 		}
@@ -103,13 +103,13 @@ public class VisibleSensor : MonoBehaviour {
 		if(Vector3.Distance(parent.transform.position,player.transform.position) > 100.0f){
 			em.isRange = false;
 			
-			sightPrefab.GetComponent<Image>().color = none;
+			sight.GetComponent<Image>().color = none;
 			
 			shieldMeter.SetActive(false);
 		}else{
 			em.isRange = true;
 			
-			sightPrefab.GetComponent<Image>().color = blue;
+			sight.GetComponent<Image>().color = blue;
 			
 			shieldMeter.SetActive(true);
 		}
@@ -120,9 +120,9 @@ public class VisibleSensor : MonoBehaviour {
 		isVisible = false;
 		
 		// The sight is checked for null because it may already be destroyed when visibility ends.
-		if(sightPrefab != null){
+		if(sight != null){
 	
-			sightPrefab.GetComponent<Image>().color = none;
+			sight.GetComponent<Image>().color = none;
 			
 			shieldMeter.SetActive(false);
 			
@@ -138,14 +138,14 @@ public class VisibleSensor : MonoBehaviour {
 	public void LockOff(){
 		em.isLocked = false;
 						
-		sightPrefab.GetComponent<Image>().color = blue;
+		sight.GetComponent<Image>().color = blue;
 			
 		shieldMeter.SetActive(true);
 	}
 	
 	public void Destroyed(int category,int score){
 		
-		Destroy(sightPrefab);
+		Destroy(sight);
 		
 		if(em.isLocked){
 			sm.LockOff(parent);
