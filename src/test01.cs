@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class test01 : MonoBehaviour {
 	
-	GameObject turretbase;
+	GameObject turretBase;
 	GameObject turret;
 	GameObject target;
 	GameObject barrel;
@@ -15,7 +15,7 @@ public class test01 : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		turretbase = GameObject.Find("Base");
+		turretBase = GameObject.Find("Base");
 		turret =  GameObject.Find("Turret");
 		target = GameObject.Find("Target");
 		barrel = GameObject.Find("BarrelPivot");
@@ -30,9 +30,9 @@ public class test01 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The target is taken into base space so the yaw is measured relative to the base.
-		Vector3 turretFowardDirection = turretbase.transform.InverseTransformPoint(target.transform.position);
+		Vector3 turretForwardDirection = turretBase.transform.InverseTransformPoint(target.transform.position);
 		
-		Vector3 destTurretRotation = Quaternion.LookRotation(turretFowardDirection).eulerAngles;
+		Vector3 destTurretRotation = Quaternion.LookRotation(turretForwardDirection).eulerAngles;
 		Vector3 currentTurretRotation = turret.transform.localRotation.eulerAngles;
 		
 		// The turret only yaws; SmoothDampAngle handles the wrap at 360 degrees, and

@@ -29,9 +29,9 @@ public class test02 : MonoBehaviour {
 	void Update () {
 		
 		// Yaw and pitch both come from one look rotation in base space.
-		Vector3 pivotFowardDirection = turretBase.transform.InverseTransformPoint(target.transform.position);
+		Vector3 pivotForwardDirection = turretBase.transform.InverseTransformPoint(target.transform.position);
 		
-		Vector3 destTurretRotation = Quaternion.LookRotation(pivotFowardDirection).eulerAngles;
+		Vector3 destTurretRotation = Quaternion.LookRotation(pivotForwardDirection).eulerAngles;
 		
 		Vector3 currentTurretRotation = turret.transform.localRotation.eulerAngles;
 		
