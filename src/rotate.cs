@@ -9,9 +9,9 @@ public partial class rotate : MonoBehaviour
 	public float amtz;
 	public virtual void Start()
 	{
-		amty = UnityEngine.Random.Range(UnityEngine.Random.Range(4f, 7f), -UnityEngine.Random.Range(4f, 7f));
+		amtz = UnityEngine.Random.Range(UnityEngine.Random.Range(4f, 7f), -UnityEngine.Random.Range(4f, 7f));
 		amtx = UnityEngine.Random.Range(UnityEngine.Random.Range(4f, 7f), -UnityEngine.Random.Range(4f, 8f));
-		// Each speed lies between a negative bound of 4 to 8 and a positive bound of 4 to 7, so
+		// Each speed lies between a negative bound of 4 to 8 (4 to 7 for z) and a positive bound of 4 to 7, so
 		// either spin direction can occur.
 		amty = UnityEngine.Random.Range(UnityEngine.Random.Range(4f, 7f), -UnityEngine.Random.Range(4f, 8f));
 	}

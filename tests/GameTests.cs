@@ -17,7 +17,7 @@ public class GameTests {
 		rotate rock = GameObject.Find("Rock").GetComponent<rotate>();
 		Assert.InRange(rock.amtx, -8, 7);
 		Assert.InRange(rock.amty, -8, 7);
-		Quaternion turned = rock.transform.rotation, expected = Quaternion.Euler(rock.amtx * 0.5f, rock.amty * 0.5f, 0);
+		Quaternion turned = rock.transform.rotation, expected = Quaternion.Euler(rock.amtx * 0.5f, rock.amty * 0.5f, rock.amtz * 0.5f);
 		Assert.True(System.Math.Abs(expected.x * turned.x + expected.y * turned.y + expected.z * turned.z + expected.w * turned.w) > 0.9999f);
 	}
 
