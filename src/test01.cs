@@ -39,9 +39,8 @@ public class test01 : MonoBehaviour {
 		// turretVelocity carries over between frames.
 		turret.transform.localRotation = Quaternion.Euler(0.0f,Mathf.SmoothDampAngle(currentTurretRotation.y,destTurretRotation.y,ref turretVelocity,minimumTime,maximumSpeed),0.0f);
 		
-		// InverseTransformDirection is given the target position as if it were a direction, so the
-		// result ignores where the turret is.
-		Vector3 followingDirection = turret.transform.InverseTransformDirection(target.transform.position);
+		// The target is taken into turret space so the pitch is measured from the turret.
+		Vector3 followingDirection = turret.transform.InverseTransformPoint(target.transform.position);
 		
 		Vector3 destBarrelRotation = Quaternion.LookRotation(followingDirection).eulerAngles;
 		Vector3 currentBarrelRotation = barrel.transform.localRotation.eulerAngles;

@@ -156,7 +156,6 @@ namespace UnityEngine {
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public void Rotate(float x, float y, float z) => localRotation *= Quaternion.Euler(x, y, z);
 	}
 
